@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CoinReset : MonoBehaviour
+{
+
+    public void  Start ()
+    {
+    }
+
+    /// <summary>
+    /// Every direct child must carry a CoinCollect, or this throws.
+    /// </summary>
+    public void  ResetChilds (){
+        foreach(Transform ua in transform){
+            ua.GetComponent<CoinCollect>().ShowObject();
+        }//foreach
+    }
+}

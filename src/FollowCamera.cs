@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FollowCamera : MonoBehaviour
+{
+    public Transform Target;
+
+    private Vector3 InitPos;
+
+    private GameObject CameraOffset;
+
+    public FollowCamera()
+    {
+    }
+
+    public void Start()
+    {
+        InitPos = base.transform.position;
+        CameraOffset = new GameObject();
+        CameraOffset.transform.position = Target.position;
+        CameraOffset.transform.rotation = Target.rotation;
+        CameraOffset.transform.parent = Target;
+    }
+
+    public void Update()
+    {
+        CameraOffset.transform.position = Target.position;
+        // Target needs a PlayerRacer. The point leads along world forward, not the car's heading,
+        // by 0.4 units per unit of Speed.
+        CameraOffset.transform.Translate(Vector3.forward * ((float)Target.GetComponent<PlayerRacer>().Speed * 0.4f), Space.World);
+        // At 60 fps this closes about a sixth of the remaining gap each frame.
+        base.transform.position = Vector3.Lerp(base.transform.position, CameraOffset.transform.position, Time.deltaTime * 10f);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

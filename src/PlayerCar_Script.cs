@@ -1,0 +1,287 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class PlayerCar_Script : MonoBehaviour
+{
+    private float native_width;
+
+    private float native_height;
+
+    public WheelCollider FrontLeftWheel;
+
+    public WheelCollider FrontRightWheel;
+
+    public WheelCollider BackLeftWheel;
+
+    public WheelCollider BackRightWheel;
+
+    public float[] GearRatio;
+
+    public float DifferentialRatio;
+
+    public int CurrentGear;
+
+    [NonSerialized]
+    public static int myGear;
+
+    public GUITexture myback;
+
+    public GUITexture myfarword;
+
+    public float mototrInput;
+
+    public float EngineTorque;
+
+    public float MaxEngineRPM;
+
+    public float MinEngineRPM;
+
+    public float EngineRPM;
+
+    public int SteerInput;
+
+    public float dist;
+
+    public GameObject waypointContainer;
+
+    private Transform[] waypoints;
+
+    private int currentWaypoint;
+
+    public float COMX;
+
+    public float COMY;
+
+    public float COMZ;
+
+    public Transform wayPoint;
+
+    public int myWayPoint;
+
+    private Rect ResetR;
+
+    public GUIStyle ResetStyle;
+
+    private bool reset;
+
+    public PlayerCar_Script()
+    {
+        native_width = 1280f;
+        native_height = 800f;
+        DifferentialRatio = 3.21f;
+        EngineTorque = 600f;
+        MaxEngineRPM = 7000f;
+        MinEngineRPM = 1000f;
+        SteerInput = 15;
+        dist = 5f;
+        COMY = -0.2f;
+        COMZ = 0.5f;
+        ResetR = new Rect(0f, 668f, 128f, 128f);
+        reset = true;
+    }
+
+    public virtual void Awake()
+    {
+        myback = GameObject.Find("Down").guiTexture;
+        myfarword = GameObject.Find("Up").guiTexture;
+    }
+
+    public void Start()
+    {
+        // myGear is static, so all cars share it.
+        myGear = 0;
+        // centerOfMass returns a copy, so each axis is edited and written back.
+        Vector3 centerOfMass = base.rigidbody.centerOfMass;
+        centerOfMass.x = COMX;
+        base.rigidbody.centerOfMass = centerOfMass;
+        Vector3 vector1 = base.rigidbody.centerOfMass;
+        vector1.y = COMY;
+        base.rigidbody.centerOfMass = vector1;
+        Vector3 vector3 = base.rigidbody.centerOfMass;
+        vector3.z = COMZ;
+        base.rigidbody.centerOfMass = vector3;
+    }
+
+    public void FixedUpdate()
+    {
+        myGear = CurrentGear;
+        // Re-applied every physics step, so runtime changes to COMX, COMY and COMZ take effect.
+        Vector3 centerOfMass = base.rigidbody.centerOfMass;
+        centerOfMass.x = COMX;
+        base.rigidbody.centerOfMass = centerOfMass;
+        Vector3 vector1 = base.rigidbody.centerOfMass;
+        vector1.y = COMY;
+        base.rigidbody.centerOfMass = vector1;
+        Vector3 vector3 = base.rigidbody.centerOfMass;
+        vector3.z = COMZ;
+        base.rigidbody.centerOfMass = vector3;
+    }
+
+    public void Update()
+    {
+        if (FrontLeftWheel.isGrounded || FrontRightWheel.isGrounded || BackLeftWheel.isGrounded || BackRightWheel.isGrounded)
+        {
+            // Drag rises with speed: at 50 m/s it is 0.2. While airborne, the last value is kept.
+            base.rigidbody.drag = base.rigidbody.velocity.magnitude / 250f;
+        }
+        // Rear-wheel average rpm times gear and differential ratios: 500 rpm, ratio 2 and the
+        // default 3.21 give 3210. CurrentGear must index GearRatio.
+        EngineRPM = Mathf.Abs((BackLeftWheel.rpm + BackRightWheel.rpm) / 2f) * GearRatio[CurrentGear] * DifferentialRatio;
+        ShiftGears();
+        base.audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0f;
+        // With the default 7000 maximum, pitch reaches the 1.5 cap at 10500 rpm.
+        if ((double)base.audio.pitch > 1.5)
+        {
+            base.audio.pitch = 1.5f;
+        }
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            // On Android, torque follows touch input even when airborne; elsewhere torque is
+            // rewritten only while a wheel is grounded.
+            BackLeftWheel.motorTorque = EngineTorque * GearRatio[CurrentGear] * DifferentialRatio * mototrInput * 100f;
+            BackRightWheel.motorTorque = EngineTorque * GearRatio[CurrentGear] * DifferentialRatio * mototrInput * 100f;
+        }
+        else if (FrontLeftWheel.isGrounded || FrontRightWheel.isGrounded || BackLeftWheel.isGrounded || BackRightWheel.isGrounded)
+        {
+            BackLeftWheel.motorTorque = EngineTorque * GearRatio[CurrentGear] * DifferentialRatio * Input.GetAxis("Vertical") * 100f;
+            BackRightWheel.motorTorque = EngineTorque * GearRatio[CurrentGear] * DifferentialRatio * Input.GetAxis("Vertical") * 100f;
+        }
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            // Tilt steers 40 degrees per g of sideways acceleration.
+            FrontLeftWheel.steerAngle = 40f * Input.acceleration.x;
+            FrontRightWheel.steerAngle = 40f * Input.acceleration.x;
+        }
+        else
+        {
+            FrontLeftWheel.steerAngle = (float)((double)SteerInput * (double)Input.GetAxis("Horizontal"));
+            FrontRightWheel.steerAngle = (float)((double)SteerInput * (double)Input.GetAxis("Horizontal"));
+        }
+        Touch[] touches = Input.touches;
+        for (int i = 0; i < touches.Length; i++)
+        {
+            Touch touch = touches[i];
+            // Only a stationary touch on a button drives the car, and any ending touch clears the
+            // input. Later touches override earlier ones.
+            if (touch.phase == TouchPhase.Stationary && myfarword.HitTest(touch.position))
+            {
+                if (FrontLeftWheel.isGrounded || FrontRightWheel.isGrounded || BackLeftWheel.isGrounded || BackRightWheel.isGrounded)
+                {
+                    mototrInput = 1f;
+                }
+            }
+            else if (touch.phase == TouchPhase.Ended)
+            {
+                if (myfarword != null)
+                {
+                    mototrInput = 0f;
+                }
+            }
+            if (touch.phase == TouchPhase.Stationary && myback.HitTest(touch.position))
+            {
+                // Reversing needs both rear wheels grounded.
+                if (BackLeftWheel.isGrounded && BackRightWheel.isGrounded)
+                {
+                    mototrInput = -1f;
+                }
+            }
+            else if (touch.phase == TouchPhase.Ended)
+            {
+                if (myback != null)
+                {
+                    mototrInput = 0f;
+                }
+            }
+        }
+    }
+
+    public virtual void ShiftGears()
+    {
+        int currentGear;
+        if (EngineRPM >= MaxEngineRPM)
+        {
+            currentGear = CurrentGear;
+            for (int i = 0; i < GearRatio.Length; i++)
+            {
+                // Scans from gear 0 for the first ratio that puts RPM under MaxEngineRPM; this
+                // shifts up only if ratios fall as the index rises. If none fits, the gear stays.
+                if (Mathf.Abs((BackLeftWheel.rpm + BackRightWheel.rpm) / 2f) * GearRatio[i] * DifferentialRatio < MaxEngineRPM)
+                {
+                    currentGear = i;
+                    break;
+                }
+            }
+            CurrentGear = currentGear;
+        }
+        if (EngineRPM <= MinEngineRPM)
+        {
+            currentGear = CurrentGear;
+            for (int j = (int)GearRatio.Length - 1; j >= 0; j--)
+            {
+                // Scans from the top gear down for the first ratio keeping RPM above MinEngineRPM.
+                if (Mathf.Abs((BackLeftWheel.rpm + BackRightWheel.rpm) / 2f) * GearRatio[j] * DifferentialRatio > MinEngineRPM)
+                {
+                    currentGear = j;
+                    break;
+                }
+            }
+            CurrentGear = currentGear;
+        }
+    }
+
+    public virtual void GetWaypoints()
+    {
+        // The result includes the container's own transform, which is skipped while the children
+        // are packed from index 0.
+        Transform[] componentsInChildren = waypointContainer.GetComponentsInChildren<Transform>();
+        waypoints = waypointContainer.GetComponentsInChildren<Transform>();
+        int num = 0;
+        Transform[] transformArray = componentsInChildren;
+        for (int i = 0; i < transformArray.Length; i++)
+        {
+            Transform transform = transformArray[i];
+            if (transform != waypointContainer.transform)
+            {
+                waypoints[num] = transform;
+                num++;
+            }
+        }
+    }
+
+    public virtual void NavigateTowardsWaypoint()
+    {
+        // Uses the car's own height, so only horizontal distance is compared with dist.
+        Vector3 vector3 = base.transform.InverseTransformPoint(new Vector3(waypoints[currentWaypoint].position.x, base.transform.position.y, waypoints[currentWaypoint].position.z));
+        // wayPoint is the waypoint last passed, or waypoint 0 before any.
+        if (currentWaypoint > 0)
+        {
+            wayPoint = waypoints[currentWaypoint - 1];
+        }
+        else
+        {
+            wayPoint = waypoints[currentWaypoint];
+        }
+        if ((double)vector3.magnitude < (double)dist)
+        {
+            currentWaypoint++;
+            // myWayPoint keeps counting past the wrap to 0.
+            myWayPoint++;
+            if (currentWaypoint >= (int)waypoints.Length)
+            {
+                currentWaypoint = 0;
+            }
+        }
+    }
+
+    public virtual IEnumerator Reset()
+    {
+        yield return new WaitForSeconds(2f);
+        reset = true;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,191 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class PlayerRacer : MonoBehaviour
+{
+    public Transform CarObject;
+    public Transform[] FrontWheels;
+    public UnityScript.Lang.Array FrontWheelsRotation = new UnityScript.Lang.Array();
+    public Transform[] BackWheels;
+    public float MaxSpeed = (float)8;
+    public float MaxReverse = (float)-3;
+    public float SpeedAcceleration = 0.01f;
+    public float Speed;
+    public float MaxRotateSpeed = (float)30;
+    private float RotateSpeed;
+    public float Drag = 0.095f;
+    public float MaxDrift = (float)20;
+    private float Drift;
+    public Color CarColor;
+    public string LeftButton = "a";
+    public string RightButton = "d";
+    public string UpButton = "w";
+    public string DownButton = "s";
+    private bool StartRace = true;
+    private bool LoseControl;
+    private bool FinishRace;
+    private string FinishText = string.Empty;
+    private bool Drifting;
+    private int NextCheckPoint = 1;
+    private int Laps;
+    private bool NearFinishLine;
+    private GameObject GameController;
+    private bool NitroOn;
+    private float NitroTime;
+    private float NitroSpeed;
+    private float NitroAcceleration;
+
+    public PlayerRacer()
+    {
+        FrontWheelsRotation = new UnityScript.Lang.Array();
+        MaxSpeed = 8;
+        MaxReverse = -3;
+        SpeedAcceleration = 0.01f;
+        MaxRotateSpeed = 30;
+        Drag = 0.095f;
+        MaxDrift = 20;
+        LeftButton = "a";
+        RightButton = "d";
+        UpButton = "w";
+        DownButton = "s";
+        StartRace = true;
+        FinishText = string.Empty;
+        NextCheckPoint = 1;
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+        if (!LoseControl)
+        {
+            if (Input.GetKey(UpButton))
+            {
+                if (Speed < MaxSpeed + NitroSpeed)
+                    Speed += SpeedAcceleration + NitroAcceleration;
+            }
+            else if (Input.GetKey(DownButton))
+            {
+                if (Speed > MaxReverse)
+                    Speed -= SpeedAcceleration*2;
+            }
+            else
+            {
+                Speed *= Drag;
+            }
+
+            if (Input.GetKey(RightButton))
+            {
+                RotateSpeed -= (RotateSpeed - MaxRotateSpeed)*0.1f;
+            }
+            else if (Input.GetKey(LeftButton))
+            {
+                RotateSpeed -= (RotateSpeed + MaxRotateSpeed)*0.1f;
+            }
+            else if (RotateSpeed != (float)0)
+            {
+                RotateSpeed *= 0.8f;
+                Drifting = false;
+            }
+
+            for (int wheel = 0;
+                 wheel < FrontWheels.Length;
+                 wheel++)
+            {
+                float YAngle = transform.eulerAngles.y + RotateSpeed*0.3f;
+                Vector3 wheelAngles = FrontWheels[wheel].eulerAngles;
+                wheelAngles.y = YAngle;
+                FrontWheels[wheel].eulerAngles = wheelAngles;
+                if (wheel % 2 == 0)
+                {
+                    float Flip = FrontWheels[wheel].eulerAngles.y - 180;
+                    Vector3 flippedAngles = FrontWheels[wheel].eulerAngles;
+                    flippedAngles.y = Flip;
+                    FrontWheels[wheel].eulerAngles = flippedAngles;
+                }
+            }
+        }
+
+        transform.Translate(Vector3.forward*Time.deltaTime*Speed, Space.Self);
+        transform.Rotate(
+            Vector3.up*Time.deltaTime*RotateSpeed*Mathf.Clamp(Speed, (float)-1,
+                (float)1), Space.World);
+        int one = 0;
+        Quaternion quaternion = transform.rotation;
+        quaternion.z = one;
+        transform.rotation = quaternion;
+        if (Speed >= MaxSpeed*0.8f)
+        {
+            if (RotateSpeed >= MaxRotateSpeed*0.6f)
+            {
+                Drift -= (Drift - MaxDrift)*0.1f;
+                Speed *= Drag;
+                Drifting = true;
+            }
+            else if (RotateSpeed <= -MaxRotateSpeed*0.6f)
+            {
+                Drift -= (Drift + MaxDrift)*0.1f;
+                Speed *= Drag;
+                Drifting = true;
+            }
+        }
+
+        if (Drift != (float)0)
+            Drift *= 0.8f;
+        float OffSet = transform.eulerAngles.y + Drift;
+        Vector3 carAngles = CarObject.eulerAngles;
+        carAngles.y = OffSet;
+        CarObject.eulerAngles = carAngles;
+        if (NitroOn == true)
+            if (NitroTime > (float)0)
+                NitroTime -= Time.deltaTime;
+            else
+            {
+                NitroOn = false;
+                NitroTime = (float)0;
+                NitroSpeed = (float)0;
+                NitroAcceleration = 0f;
+                IEnumerator iterator =
+                    UnityRuntimeServices.GetEnumerator(
+                        transform.Find("Hull").transform);
+                while (iterator.MoveNext())
+                {
+                    Transform fireer = (Transform)RuntimeServices.Coerce(
+                        iterator.Current, typeof (Transform));
+                    if (fireer.name == "NitroJet")
+                    {
+                        fireer.particleEmitter.emit = false;
+                        UnityRuntimeServices.Update(iterator, fireer);
+                    }
+                }
+            }
+    }
+
+    public virtual void FixedUpdate()
+    {
+    }
+
+    public virtual void OnCollisionEnter(Collision collision)
+    {
+        if (collision.transform.tag == "Obstacle")
+        {
+            Speed *= 0.5f;
+            Quaternion quaternion = transform.rotation;
+            transform.LookAt(
+                GameController.GetComponent<GameController>().CheckPoints[
+                    NextCheckPoint].position);
+            rigidbody.AddForce(transform.forward*Speed*(float)100);
+            transform.rotation = quaternion;
+        }
+    }
+
+    public virtual void OnCollisionExit(Collision collision)
+    {
+    }
+}
