@@ -3,7 +3,7 @@ using UnityEngine;
 public class GetEnable : MonoBehaviour
 {
 
-    public TyreLocked[] Tyres;
+    public VinylLocked[] Tyres;
 
     public void  Start ()
     {
