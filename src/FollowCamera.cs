@@ -26,9 +26,9 @@ public class FollowCamera : MonoBehaviour
     public void Update()
     {
         CameraOffset.transform.position = Target.position;
-        // Target needs a PlayerRacer. The point leads along world forward, not the car's heading,
-        // by 0.4 units per unit of Speed.
-        CameraOffset.transform.Translate(Vector3.forward * ((float)Target.GetComponent<PlayerRacer>().Speed * 0.4f), Space.World);
+        // Target needs a PlayerRacer. The point leads along the car's heading by 0.4 units per
+        // unit of Speed.
+        CameraOffset.transform.Translate(Vector3.forward * ((float)Target.GetComponent<PlayerRacer>().Speed * 0.4f), Space.Self);
         // At 60 fps this closes about a sixth of the remaining gap each frame.
         base.transform.position = Vector3.Lerp(base.transform.position, CameraOffset.transform.position, Time.deltaTime * 10f);
     }

@@ -64,7 +64,7 @@ public class GameController : MonoBehaviour
         {
             SpawnTimeCount = UnityEngine.Random.Range(SpawnTime.x, SpawnTime.y);
             ItemCount++;
-            ItemCopy = (Transform)UnityEngine.Object.Instantiate(Items[(int)Mathf.Floor((float)UnityEngine.Random.Range(0, Items.Length - 1))], CheckPoints[(int)Mathf.Floor((float)UnityEngine.Random.Range(0, CheckPoints.Length - 1))].position + new Vector3(0f, 0.3f, 0f), Quaternion.identity);
+            ItemCopy = (Transform)UnityEngine.Object.Instantiate(Items[(int)Mathf.Floor((float)UnityEngine.Random.Range(0, Items.Length))], CheckPoints[(int)Mathf.Floor((float)UnityEngine.Random.Range(0, CheckPoints.Length))].position + new Vector3(0f, 0.3f, 0f), Quaternion.identity);
             // Offsets along world X by a whole number of units from -3 to 2, since the int
             // overload excludes its maximum.
             ItemCopy.transform.Translate(Vector3.right * UnityEngine.Random.Range(-3, 3), Space.World);

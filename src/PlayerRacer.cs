@@ -59,6 +59,7 @@ public class PlayerRacer : MonoBehaviour
 
     public virtual void Start()
     {
+        GameController = GameObject.FindWithTag("GameController");
     }
 
     public virtual void Update()

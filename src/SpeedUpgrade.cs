@@ -59,6 +59,9 @@ public class SpeedUpgrade : MonoBehaviour
         if (TotalCredits > UpgradePrice)
         {
             SpeedValue++;
+            int TBD = TotalCredits - UpgradePrice;
+            PlayerPrefs.SetInt("Money", TBD);
+            TotalCredits = TBD;
             UpgradePrice += 150;
             PriceLabel.text = UpgradePrice.ToString();
             PlayerPrefs.SetInt(
@@ -77,9 +80,6 @@ public class SpeedUpgrade : MonoBehaviour
                 }
             }
 
-            int TBD = TotalCredits - UpgradePrice;
-            PlayerPrefs.SetInt("Money", TBD);
-            TotalCredits = TBD;
             for (int i = 0; i < SpeedValue; i++)
             {
                 Speed[i].spriteName = SpeedOnSprite;

@@ -97,6 +97,8 @@ public class VinylLocked : MonoBehaviour
 
 	public virtual void BuyOrSelect()
 	{
+		TotalCredits = PlayerPrefs.GetInt("Money");
+		TotalDiamonds = PlayerPrefs.GetInt("Diamonds");
 		if (!isPro)
 		{
 			if (TotalCredits > VinylPrice && locked)
