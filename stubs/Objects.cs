@@ -222,7 +222,6 @@ namespace UnityEngine
             value?.children.Add(this);
         }
 
-        public int childCount { get { return children.Count; } }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
         public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
 
