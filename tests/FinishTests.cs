@@ -47,21 +47,15 @@ public class FinishTests : Host
         GameObject coin = new GameObject("Coin", typeof(BoxCollider), typeof(CoinCollect));
         coin.transform.parent = coins.transform;
         coin.GetComponent<CoinCollect>().myRenderer = coin.AddComponent<Renderer>();
-        coin.GetComponent<BoxCollider>().enabled = false;
-        GameObject diamonds = new GameObject("Diamonds", typeof(DiamondReset));
         manager.CoinObjs = new[] { coins };
-        manager.DiamondsObjs = new[] { diamonds };
-        manager.myLabel.text = "1/3";
-        Frames(1);
-        Assert.False(coin.GetComponent<BoxCollider>().enabled);
-
-        manager.myLabel.text = "2/3";
-        Frames(1);
-        Assert.True(coin.GetComponent<BoxCollider>().enabled);
-        coin.GetComponent<BoxCollider>().enabled = false;
-        manager.myLabel.text = "3/3";
-        Frames(1);
-        Assert.True(coin.GetComponent<BoxCollider>().enabled);
+        manager.DiamondsObjs = new[] { new GameObject("Diamonds", typeof(DiamondReset)) };
+        foreach (string lap in new[] { "1/3", "2/3", "3/3" })
+        {
+            coin.GetComponent<BoxCollider>().enabled = false;
+            manager.myLabel.text = lap;
+            Frames(1);
+            Assert.Equal(lap != "1/3", coin.GetComponent<BoxCollider>().enabled);
+        }
 
         manager.myLabel.text = "Finished";
         Frames(1);
