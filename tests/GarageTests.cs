@@ -9,13 +9,6 @@ public class GarageTests : Host
         return Enumerable.Range(0, count).Select(i => new GameObject("Pip", typeof(UISprite)).GetComponent<UISprite>()).ToArray();
     }
 
-    static GameObject Closed(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
     static CreditManager Credits()
     {
         CreditManager credits = new GameObject("CreditManager", typeof(CreditManager)).GetComponent<CreditManager>();
@@ -159,9 +152,9 @@ public class GarageTests : Host
         upgrade.PriceLabel = Label();
         upgrade.creditManager = Credits().gameObject;
         upgrade.PlayService = new GameObject("PlayServices", typeof(PlayServicesPlugin));
-        upgrade.PromptMenu = Closed("Prompt");
-        upgrade.PurchasedMenu = Closed("Purchased");
-        upgrade.Disabler = Closed("Disabler");
+        upgrade.PromptMenu = Scene("Prompt");
+        upgrade.PurchasedMenu = Scene("Purchased");
+        upgrade.Disabler = Scene("Disabler");
         upgrade.BuyButton = new GameObject("Buy", typeof(UISprite), typeof(UIButton), typeof(BoxCollider)).GetComponent<UISprite>();
         go.SetActive(true);
         return upgrade;
@@ -228,9 +221,9 @@ public class GarageTests : Host
         vinyl.myToggle = new GameObject("Toggle", typeof(UIToggle)).GetComponent<UIToggle>();
         vinyl.creditManager = Credits().gameObject;
         vinyl.PlayService = new GameObject("PlayServices", typeof(PlayServicesPlugin));
-        vinyl.PromptMenu = Closed("Prompt");
-        vinyl.PurchasedMenu = Closed("Purchased");
-        vinyl.Disabler = Closed("Disabler");
+        vinyl.PromptMenu = Scene("Prompt");
+        vinyl.PurchasedMenu = Scene("Purchased");
+        vinyl.Disabler = Scene("Disabler");
         vinyl.vinylManager = vinyls;
         vinyl.gameObject.SetActive(true);
         return vinyl;
@@ -323,7 +316,7 @@ public class GarageTests : Host
     {
         ShowTyres tyres = new GameObject("TyresTab", typeof(ShowTyres)).GetComponent<ShowTyres>();
         ShowVinyls vinylsTab = new GameObject("VinylsTab", typeof(ShowVinyls)).GetComponent<ShowVinyls>();
-        tyres.myContent = vinylsTab.TyreContent = Closed("TyreContent");
+        tyres.myContent = vinylsTab.TyreContent = Scene("TyreContent");
         vinylsTab.myContent = tyres.VinylsContent = new GameObject("VinylContent");
         tyres.showVinyl = vinylsTab;
         vinylsTab.showTyre = tyres;
