@@ -33,7 +33,7 @@ public class CarResetAndWrongWay : MonoBehaviour {
 		// GetComponentsInChildren also returns the container itself; the loop skips it, so
 		// children fill from index 0 in hierarchy order.
 		Transform[] allTransforms = waypointContainer.GetComponentsInChildren<Transform>();
-	    	waypoints = waypointContainer.GetComponentsInChildren<Transform>();  	
+	    	waypoints = new Transform[allTransforms.Length - 1];  	
     	
     	 int wayPointCounter=0;
       foreach (Transform way in allTransforms) {

@@ -236,7 +236,7 @@ public class PlayerCar_Script : MonoBehaviour
         // The result includes the container's own transform, which is skipped while the children
         // are packed from index 0.
         Transform[] componentsInChildren = waypointContainer.GetComponentsInChildren<Transform>();
-        waypoints = waypointContainer.GetComponentsInChildren<Transform>();
+        waypoints = new Transform[componentsInChildren.Length - 1];
         int num = 0;
         Transform[] transformArray = componentsInChildren;
         for (int i = 0; i < transformArray.Length; i++)

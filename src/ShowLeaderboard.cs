@@ -33,6 +33,9 @@ public class ShowLeaderboard : MonoBehaviour
         else
         {
             PlayerPrefs.SetString("MenuStatus", "false");
+            animation.Play("ButtonAnim");
+            PrompteMenu.SetActive(true);
+            Disabler.SetActive(true);
         }
     }
 }

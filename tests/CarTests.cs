@@ -55,6 +55,20 @@ public class CarTests : Host
     }
 
     [Fact]
+    public void ThePhysicsCarCountsEachWaypointOncePerLap()
+    {
+        PlayerCar_Script car = PhysicsCar();
+        car.waypointContainer = new GameObject("_WayPoints");
+        for (int i = 0; i < 2; i++) Child(car.waypointContainer, "W" + i).transform.position = new Vector3(0f, 0f, 20f * i);
+        car.GetWaypoints();
+        car.NavigateTowardsWaypoint();
+        car.transform.position = new Vector3(0f, 0f, 20f);
+        car.NavigateTowardsWaypoint();
+        car.NavigateTowardsWaypoint();
+        Assert.Equal(2, car.myWayPoint);
+    }
+
+    [Fact]
     public void OnAndroidTheCarDrivesByTouchAndSteersByTilt()
     {
         Application.platform = RuntimePlatform.Android;

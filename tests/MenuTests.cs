@@ -36,12 +36,13 @@ public class MenuTests : Host
     }
 
     [Fact]
-    public void TheLeaderboardButtonFirstSavesTheStatusThenPromptsWhenNotConnected()
+    public void TheLeaderboardButtonFirstSavesTheStatusAndPromptsWhenNotConnected()
     {
         ShowLeaderboard button = Leaderboard();
         button.gameObject.SendMessage("OnClick");
         Assert.Equal("false", PlayerPrefs.GetString("MenuStatus"));
-        Assert.False(button.PrompteMenu.activeSelf);
+        Assert.True(button.PrompteMenu.activeSelf);
+        button.PrompteMenu.SetActive(false);
 
         button.gameObject.SendMessage("OnClick");
         Assert.True(button.PrompteMenu.activeSelf);
