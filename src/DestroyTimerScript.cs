@@ -19,7 +19,7 @@ public class DestroyTimerScript : MonoBehaviour
         timer = timer + Time.deltaTime;
         // Accumulates frame time and destroys the whole GameObject once destroyAfter seconds
         // (default 7) have passed.
-        if ((double)destroyAfter <= (double)timer)
+        if (destroyAfter <= timer)
         {
             UnityEngine.Object.Destroy(gameObject);
         }

@@ -28,7 +28,7 @@ public class FollowCamera : MonoBehaviour
         CameraOffset.transform.position = Target.position;
         // Target needs a PlayerRacer. The point leads along the car's heading by 0.4 units per
         // unit of Speed.
-        CameraOffset.transform.Translate(Vector3.forward * ((float)Target.GetComponent<PlayerRacer>().Speed * 0.4f), Space.Self);
+        CameraOffset.transform.Translate(Vector3.forward * (Target.GetComponent<PlayerRacer>().Speed * 0.4f), Space.Self);
         // At 60 fps this closes about a sixth of the remaining gap each frame.
         base.transform.position = Vector3.Lerp(base.transform.position, CameraOffset.transform.position, Time.deltaTime * 10f);
     }

@@ -56,7 +56,7 @@ public class GameController : MonoBehaviour
     {
         // Counts down while positive; once expired, a spawn waits until ItemCount is below
         // MaximumItems, then rerolls 5 to 10 seconds by default.
-        if ((double)SpawnTimeCount > 0)
+        if (SpawnTimeCount > 0)
         {
             SpawnTimeCount = SpawnTimeCount - Time.deltaTime;
         }
@@ -64,7 +64,7 @@ public class GameController : MonoBehaviour
         {
             SpawnTimeCount = UnityEngine.Random.Range(SpawnTime.x, SpawnTime.y);
             ItemCount++;
-            ItemCopy = (Transform)UnityEngine.Object.Instantiate(Items[(int)Mathf.Floor((float)UnityEngine.Random.Range(0, Items.Length))], CheckPoints[(int)Mathf.Floor((float)UnityEngine.Random.Range(0, CheckPoints.Length))].position + new Vector3(0f, 0.3f, 0f), Quaternion.identity);
+            ItemCopy = (Transform)UnityEngine.Object.Instantiate(Items[(int)Mathf.Floor(UnityEngine.Random.Range(0, Items.Length))], CheckPoints[(int)Mathf.Floor(UnityEngine.Random.Range(0, CheckPoints.Length))].position + new Vector3(0f, 0.3f, 0f), Quaternion.identity);
             // Offsets along world X by a whole number of units from -3 to 2, since the int
             // overload excludes its maximum.
             ItemCopy.transform.Translate(Vector3.right * UnityEngine.Random.Range(-3, 3), Space.World);
@@ -74,7 +74,7 @@ public class GameController : MonoBehaviour
             // RaceEndDelay is used up in place, so by default the end scene loads 4 seconds after
             // Players reaches zero.
             RaceEndDelay = RaceEndDelay - Time.deltaTime;
-            if ((double)RaceEndDelay <= 0)
+            if (RaceEndDelay <= 0)
             {
                 Application.LoadLevel("end");
             }

@@ -132,7 +132,7 @@ public class PlayerCar_Script : MonoBehaviour
         ShiftGears();
         base.audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0f;
         // With the default 7000 maximum, pitch reaches the 1.5 cap at 10500 rpm.
-        if ((double)base.audio.pitch > 1.5)
+        if (base.audio.pitch > 1.5f)
         {
             base.audio.pitch = 1.5f;
         }
@@ -156,8 +156,8 @@ public class PlayerCar_Script : MonoBehaviour
         }
         else
         {
-            FrontLeftWheel.steerAngle = (float)((double)SteerInput * (double)Input.GetAxis("Horizontal"));
-            FrontRightWheel.steerAngle = (float)((double)SteerInput * (double)Input.GetAxis("Horizontal"));
+            FrontLeftWheel.steerAngle = SteerInput * Input.GetAxis("Horizontal");
+            FrontRightWheel.steerAngle = SteerInput * Input.GetAxis("Horizontal");
         }
         Touch[] touches = Input.touches;
         for (int i = 0; i < touches.Length; i++)
@@ -218,7 +218,7 @@ public class PlayerCar_Script : MonoBehaviour
         if (EngineRPM <= MinEngineRPM)
         {
             currentGear = CurrentGear;
-            for (int j = (int)GearRatio.Length - 1; j >= 0; j--)
+            for (int j = GearRatio.Length - 1; j >= 0; j--)
             {
                 // Scans from the top gear down for the first ratio keeping RPM above MinEngineRPM.
                 if (Mathf.Abs((BackLeftWheel.rpm + BackRightWheel.rpm) / 2f) * GearRatio[j] * DifferentialRatio > MinEngineRPM)
@@ -263,12 +263,12 @@ public class PlayerCar_Script : MonoBehaviour
         {
             wayPoint = waypoints[currentWaypoint];
         }
-        if ((double)vector3.magnitude < (double)dist)
+        if (vector3.magnitude < dist)
         {
             currentWaypoint++;
             // myWayPoint keeps counting past the wrap to 0.
             myWayPoint++;
-            if (currentWaypoint >= (int)waypoints.Length)
+            if (currentWaypoint >= waypoints.Length)
             {
                 currentWaypoint = 0;
             }

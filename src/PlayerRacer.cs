@@ -11,14 +11,14 @@ public class PlayerRacer : MonoBehaviour
     public Transform[] FrontWheels;
     public UnityScript.Lang.Array FrontWheelsRotation = new UnityScript.Lang.Array();
     public Transform[] BackWheels;
-    public float MaxSpeed = (float)8;
-    public float MaxReverse = (float)-3;
+    public float MaxSpeed = 8f;
+    public float MaxReverse = -3f;
     public float SpeedAcceleration = 0.01f;
     public float Speed;
-    public float MaxRotateSpeed = (float)30;
+    public float MaxRotateSpeed = 30f;
     private float RotateSpeed;
     public float Drag = 0.095f;
-    public float MaxDrift = (float)20;
+    public float MaxDrift = 20f;
     private float Drift;
     public Color CarColor;
     public string LeftButton = "a";
@@ -89,7 +89,7 @@ public class PlayerRacer : MonoBehaviour
             {
                 RotateSpeed -= (RotateSpeed + MaxRotateSpeed)*0.1f;
             }
-            else if (RotateSpeed != (float)0)
+            else if (RotateSpeed != 0f)
             {
                 RotateSpeed *= 0.8f;
                 Drifting = false;
@@ -115,8 +115,8 @@ public class PlayerRacer : MonoBehaviour
 
         transform.Translate(Vector3.forward*Time.deltaTime*Speed, Space.Self);
         transform.Rotate(
-            Vector3.up*Time.deltaTime*RotateSpeed*Mathf.Clamp(Speed, (float)-1,
-                (float)1), Space.World);
+            Vector3.up*Time.deltaTime*RotateSpeed*Mathf.Clamp(Speed, -1f,
+                1f), Space.World);
         int one = 0;
         Quaternion quaternion = transform.rotation;
         quaternion.z = one;
@@ -137,20 +137,20 @@ public class PlayerRacer : MonoBehaviour
             }
         }
 
-        if (Drift != (float)0)
+        if (Drift != 0f)
             Drift *= 0.8f;
         float OffSet = transform.eulerAngles.y + Drift;
         Vector3 carAngles = CarObject.eulerAngles;
         carAngles.y = OffSet;
         CarObject.eulerAngles = carAngles;
         if (NitroOn == true)
-            if (NitroTime > (float)0)
+            if (NitroTime > 0f)
                 NitroTime -= Time.deltaTime;
             else
             {
                 NitroOn = false;
-                NitroTime = (float)0;
-                NitroSpeed = (float)0;
+                NitroTime = 0f;
+                NitroSpeed = 0f;
                 NitroAcceleration = 0f;
                 IEnumerator iterator =
                     UnityRuntimeServices.GetEnumerator(
@@ -181,7 +181,7 @@ public class PlayerRacer : MonoBehaviour
             transform.LookAt(
                 GameController.GetComponent<GameController>().CheckPoints[
                     NextCheckPoint].position);
-            rigidbody.AddForce(transform.forward*Speed*(float)100);
+            rigidbody.AddForce(transform.forward*Speed*100f);
             transform.rotation = quaternion;
         }
     }

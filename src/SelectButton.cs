@@ -27,7 +27,7 @@ public class SelectButton : MonoBehaviour
             TopBar.animation["TopBar"].normalizedTime = 1f;
             TopBar.animation["TopBar"].speed = -1f;
             TopBar.animation.Play("TopBar");
-            for (int i = 0; i < ((Array)(Array)mySpecs).Length; i++)
+            for (int i = 0; i < mySpecs.Length; i++)
             {
                 if (mySpecs[i].active == True)
                 {
@@ -55,7 +55,7 @@ public class SelectButton : MonoBehaviour
         {
             TopBar.animation["TopBar"].speed = 1f;
             TopBar.animation.Play("TopBar");
-            for (int i = 0; i < ((Array)(Array)mySpecs).Length; i++)
+            for (int i = 0; i < mySpecs.Length; i++)
             {
                 if (mySpecs[i].active == True)
                 {

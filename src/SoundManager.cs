@@ -18,7 +18,7 @@ public class SoundManager : MonoBehaviour
     {
         AudioSource.PlayClipAtPoint(
             CoinClip[UnityEngine.Random.Range(0,
-                ((Array)(Array)CoinClip).Length)],
+                CoinClip.Length)],
             Camera.main.transform.position);
     }
 }

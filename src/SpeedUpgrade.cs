@@ -25,7 +25,7 @@ public class SpeedUpgrade : MonoBehaviour
         CarIndex = PlayerPrefs.GetInt("SelectedIndex");
         SpeedValue = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(
             CarIndex.ToString(), "Speed"));
-        for (int i = 0; i < ((Array)(Array)Speed).Length; i++)
+        for (int i = 0; i < Speed.Length; i++)
         {
             Speed[i].spriteName = OffSprite;
         }

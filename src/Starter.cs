@@ -44,7 +44,7 @@ public class Starter : MonoBehaviour
             else
                 LabelText.text = countDown.ToString();
 
-            yield return new WaitForSeconds((float)1);
+            yield return new WaitForSeconds(1);
             countDown--;
         }
 
@@ -55,7 +55,7 @@ public class Starter : MonoBehaviour
             Enemy.GetComponent<CarAIControl>().enabled = true;
         }
 
-        for (int i = 0; i < ((Array)(Array)UIContents).Length; i++)
+        for (int i = 0; i < UIContents.Length; i++)
         {
             UIContents[i].SetActive(true);
         }

@@ -13,8 +13,8 @@ public class TipsLoader : MonoBehaviour
 
     public virtual void OnEnable()
     {
-        int RandomTip = UnityEngine.Random.Range(0, ((Array)(Array)Tips).Length);
-        for (int i = 0; i < ((Array)(Array)Tips).Length; i++)
+        int RandomTip = UnityEngine.Random.Range(0, Tips.Length);
+        for (int i = 0; i < Tips.Length; i++)
         {
             GetComponent<UILabel>().text = Tips[RandomTip];
         }
@@ -24,7 +24,7 @@ public class TipsLoader : MonoBehaviour
 
     public virtual IEnumerator LoadLevel()
     {
-        yield return new WaitForSeconds((float)1.2);
+        yield return new WaitForSeconds(1.2f);
         Application.LoadLevel("ToonTrack");
     }
 }

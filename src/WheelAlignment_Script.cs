@@ -24,7 +24,7 @@ public class WheelAlignment_Script : MonoBehaviour
                                  CorrespondingCollider.suspensionDistance;
         transform.rotation = CorrespondingCollider.transform.rotation*
                              Quaternion.Euler(RotationValue,
-                                 CorrespondingCollider.steerAngle, (float)0);
+                                 CorrespondingCollider.steerAngle, 0f);
         RotationValue += (CorrespondingCollider.rpm*6)*Time.deltaTime;
 
         // Add slippery car skid marks
@@ -32,7 +32,7 @@ public class WheelAlignment_Script : MonoBehaviour
         CorrespondingCollider.GetGroundHit(out wheelHit);
         if (Mathf.Abs(wheelHit.sidewaysSlip) > 2f)
         {
-            if ((bool)SlipPrefab)
+            if (SlipPrefab)
             {
                 Instantiate(SlipPrefab, wheelHit.point, Quaternion.identity);
             }
