@@ -26,14 +26,12 @@ public class CarUpgrades : MonoBehaviour {
 		// maxSpeed +2.
 		if(defaultSpeedValue < SpeedValue)
 		{
-			int addedSpeed = 0;
-			addedSpeed = SpeedValue - defaultSpeedValue;
+			int addedSpeed = SpeedValue - defaultSpeedValue;
 			PlayerCar.GetComponent<CarController>().maxSpeed = PlayerCar.GetComponent<CarController>().maxSpeed + addedSpeed;
 		}
 		if(defaultTorqueVaule < AccelValue)
 		{
-			int addedTorque = 0;
-			addedTorque = AccelValue - defaultTorqueVaule;
+			int addedTorque = AccelValue - defaultTorqueVaule;
 			PlayerCar.GetComponent<CarController>().maxTorque = PlayerCar.GetComponent<CarController>().maxTorque + addedTorque;
 		}
 	}

@@ -15,12 +15,11 @@ public class GeneralEndOfRace : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		bool _true = true;
 		// Finish state is re-read from lapScript every frame.
 		hasFinished = lapScript.hasfinished;
 		positionFinished = lapScript.positionfinished;
 		
-		if (hasFinished == _true && !hasFadedGUIIn)
+		if (hasFinished && !hasFadedGUIIn)
 		{
 			if (positionFinished == 1)
 			{

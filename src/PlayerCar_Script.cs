@@ -92,16 +92,12 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // myGear is static, so all cars share it.
         myGear = 0;
-        // centerOfMass returns a copy, so each axis is edited and written back.
+        // centerOfMass returns a copy, so the axes are set on it and written back.
         Vector3 centerOfMass = base.rigidbody.centerOfMass;
         centerOfMass.x = COMX;
+        centerOfMass.y = COMY;
+        centerOfMass.z = COMZ;
         base.rigidbody.centerOfMass = centerOfMass;
-        Vector3 vector1 = base.rigidbody.centerOfMass;
-        vector1.y = COMY;
-        base.rigidbody.centerOfMass = vector1;
-        Vector3 vector3 = base.rigidbody.centerOfMass;
-        vector3.z = COMZ;
-        base.rigidbody.centerOfMass = vector3;
     }
 
     public void FixedUpdate()
@@ -110,13 +106,9 @@ public class PlayerCar_Script : MonoBehaviour
         // Re-applied every physics step, so runtime changes to COMX, COMY and COMZ take effect.
         Vector3 centerOfMass = base.rigidbody.centerOfMass;
         centerOfMass.x = COMX;
+        centerOfMass.y = COMY;
+        centerOfMass.z = COMZ;
         base.rigidbody.centerOfMass = centerOfMass;
-        Vector3 vector1 = base.rigidbody.centerOfMass;
-        vector1.y = COMY;
-        base.rigidbody.centerOfMass = vector1;
-        Vector3 vector3 = base.rigidbody.centerOfMass;
-        vector3.z = COMZ;
-        base.rigidbody.centerOfMass = vector3;
     }
 
     public void Update()
@@ -238,10 +230,8 @@ public class PlayerCar_Script : MonoBehaviour
         Transform[] componentsInChildren = waypointContainer.GetComponentsInChildren<Transform>();
         waypoints = new Transform[componentsInChildren.Length - 1];
         int num = 0;
-        Transform[] transformArray = componentsInChildren;
-        for (int i = 0; i < transformArray.Length; i++)
+        foreach (Transform transform in componentsInChildren)
         {
-            Transform transform = transformArray[i];
             if (transform != waypointContainer.transform)
             {
                 waypoints[num] = transform;

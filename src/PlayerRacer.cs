@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class PlayerRacer : MonoBehaviour
@@ -117,9 +114,8 @@ public class PlayerRacer : MonoBehaviour
         transform.Rotate(
             Vector3.up*Time.deltaTime*RotateSpeed*Mathf.Clamp(Speed, -1f,
                 1f), Space.World);
-        int one = 0;
         Quaternion quaternion = transform.rotation;
-        quaternion.z = one;
+        quaternion.z = 0;
         transform.rotation = quaternion;
         if (Speed >= MaxSpeed*0.8f)
         {
@@ -152,17 +148,11 @@ public class PlayerRacer : MonoBehaviour
                 NitroTime = 0f;
                 NitroSpeed = 0f;
                 NitroAcceleration = 0f;
-                IEnumerator iterator =
-                    UnityRuntimeServices.GetEnumerator(
-                        transform.Find("Hull").transform);
-                while (iterator.MoveNext())
+                foreach (Transform fireer in transform.Find("Hull").transform)
                 {
-                    Transform fireer = (Transform)RuntimeServices.Coerce(
-                        iterator.Current, typeof (Transform));
                     if (fireer.name == "NitroJet")
                     {
                         fireer.particleEmitter.emit = false;
-                        UnityRuntimeServices.Update(iterator, fireer);
                     }
                 }
             }

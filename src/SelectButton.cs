@@ -20,7 +20,6 @@ public class SelectButton : MonoBehaviour
 
     public virtual void OnClick()
     {
-        bool True = true;
         int SelectedCar = PlayerPrefs.GetInt("SelectedIndex");
         if (isBack == false)
         {
@@ -29,7 +28,7 @@ public class SelectButton : MonoBehaviour
             TopBar.animation.Play("TopBar");
             for (int i = 0; i < mySpecs.Length; i++)
             {
-                if (mySpecs[i].active == True)
+                if (mySpecs[i].active)
                 {
                     mySpecs[i].animation["Specs"].normalizedTime = 1f;
                     mySpecs[i].animation["Specs"].speed = -1.9f;
@@ -57,7 +56,7 @@ public class SelectButton : MonoBehaviour
             TopBar.animation.Play("TopBar");
             for (int i = 0; i < mySpecs.Length; i++)
             {
-                if (mySpecs[i].active == True)
+                if (mySpecs[i].active)
                 {
                     mySpecs[i].animation["Specs"].speed = 1.9f;
                     mySpecs[i].animation.Play("Specs");

@@ -104,8 +104,7 @@ public class VinylLocked : MonoBehaviour
 			if (TotalCredits > VinylPrice && locked)
 			{
 				PlayerPrefs.SetString(SavedVinylName, "Unlocked");
-				int num = (int)(TotalCredits - VinylPrice);
-				PlayerPrefs.SetInt("Money", num);
+				PlayerPrefs.SetInt("Money", (int)(TotalCredits - VinylPrice));
 				locked = false;
 				creditManager.GetComponent<CreditManager>().UpdateCredits();
 				show = false;
@@ -130,8 +129,7 @@ public class VinylLocked : MonoBehaviour
 		else if (TotalDiamonds > VinylPrice && locked)
 		{
 			PlayerPrefs.SetString(SavedVinylName, "Unlocked");
-			int num2 = (int)(TotalDiamonds - VinylPrice);
-			PlayerPrefs.SetInt("Diamonds", num2);
+			PlayerPrefs.SetInt("Diamonds", (int)(TotalDiamonds - VinylPrice));
 			locked = false;
 			creditManager.GetComponent<CreditManager>().UpdateCredits();
 			show = false;
