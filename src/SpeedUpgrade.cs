@@ -23,8 +23,7 @@ public class SpeedUpgrade : MonoBehaviour
     {
         TotalCredits = PlayerPrefs.GetInt("Money");
         CarIndex = PlayerPrefs.GetInt("SelectedIndex");
-        SpeedValue = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(
-            CarIndex.ToString(), "Speed"));
+        SpeedValue = PlayerPrefs.GetInt(CarIndex.ToString() + "Speed");
         for (int i = 0; i < Speed.Length; i++)
         {
             Speed[i].spriteName = OffSprite;
@@ -64,10 +63,7 @@ public class SpeedUpgrade : MonoBehaviour
             TotalCredits = TBD;
             UpgradePrice += 150;
             PriceLabel.text = UpgradePrice.ToString();
-            PlayerPrefs.SetInt(
-                Boo.Lang.Runtime.RuntimeServices.op_Addition(
-                    CarIndex.ToString(), "Speed"),
-                SpeedValue);
+            PlayerPrefs.SetInt(CarIndex.ToString() + "Speed", SpeedValue);
             if (SpeedValue == 9)
             {
                 PriceLabel.text = "Max";

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -56,11 +55,11 @@ public class VinylLocked : MonoBehaviour
 	public virtual void Start()
 	{
 		SelectedCar = PlayerPrefs.GetInt("SelectedIndex");
-		SavedVinylName = RuntimeServices.op_Addition(SelectedCar.ToString(), VinylName);
-		myActualIndex = RuntimeServices.op_Addition(SelectedCar.ToString(), myTexIndex.ToString());
+		SavedVinylName = SelectedCar.ToString() + VinylName;
+		myActualIndex = SelectedCar.ToString() + myTexIndex.ToString();
 		TotalCredits = PlayerPrefs.GetInt("Money");
 		TotalDiamonds = PlayerPrefs.GetInt("Diamonds");
-		if (SavedVinylName == RuntimeServices.op_Addition(SelectedCar.ToString(), "Vinyl00"))
+		if (SavedVinylName == SelectedCar.ToString() + "Vinyl00")
 		{
 			PlayerPrefs.SetString(SavedVinylName, "Unlocked");
 		}
@@ -89,7 +88,7 @@ public class VinylLocked : MonoBehaviour
 			PriceSprite.SetActive(false);
 			BuyButton.GetComponent<BoxCollider>().enabled = false;
 		}
-		if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(SelectedCar.ToString(), "Vinyl")) == myTexIndex)
+		if (PlayerPrefs.GetInt(SelectedCar.ToString() + "Vinyl") == myTexIndex)
 		{
 			myToggle.isChecked = true;
 		}
@@ -108,7 +107,7 @@ public class VinylLocked : MonoBehaviour
 				locked = false;
 				creditManager.GetComponent<CreditManager>().UpdateCredits();
 				show = false;
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition(SelectedCar.ToString(), "Vinyl"), myTexIndex);
+				PlayerPrefs.SetInt(SelectedCar.ToString() + "Vinyl", myTexIndex);
 				myToggle.isChecked = true;
 				Disabler.SetActive(true);
 				PurchasedMenu.SetActive(true);
@@ -133,7 +132,7 @@ public class VinylLocked : MonoBehaviour
 			locked = false;
 			creditManager.GetComponent<CreditManager>().UpdateCredits();
 			show = false;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(SelectedCar.ToString(), "Vinyl"), myTexIndex);
+			PlayerPrefs.SetInt(SelectedCar.ToString() + "Vinyl", myTexIndex);
 			myToggle.isChecked = true;
 			Disabler.SetActive(true);
 			PurchasedMenu.SetActive(true);
@@ -166,7 +165,7 @@ public class VinylLocked : MonoBehaviour
 			SelectedCar = PlayerPrefs.GetInt("SelectedIndex");
 			vinylManager.GetCarVales(SelectedCar);
 			vinylManager.GetVinylVales(myTexIndex);
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(SelectedCar.ToString(), "Vinyl"), myTexIndex);
+			PlayerPrefs.SetInt(SelectedCar.ToString() + "Vinyl", myTexIndex);
 			BuyButton.GetComponent<BoxCollider>().enabled = false;
 			PriceSprite.SetActive(false);
 			myToggle.isChecked = true;
@@ -177,11 +176,11 @@ public class VinylLocked : MonoBehaviour
 	public virtual void GetIt()
 	{
 		SelectedCar = PlayerPrefs.GetInt("SelectedIndex");
-		SavedVinylName = RuntimeServices.op_Addition(SelectedCar.ToString(), VinylName);
-		myActualIndex = RuntimeServices.op_Addition(SelectedCar.ToString(), myTexIndex.ToString());
+		SavedVinylName = SelectedCar.ToString() + VinylName;
+		myActualIndex = SelectedCar.ToString() + myTexIndex.ToString();
 		TotalCredits = PlayerPrefs.GetInt("Money");
 		TotalDiamonds = PlayerPrefs.GetInt("Diamonds");
-		if (SavedVinylName == RuntimeServices.op_Addition(SelectedCar.ToString(), "Vinyl00"))
+		if (SavedVinylName == SelectedCar.ToString() + "Vinyl00")
 		{
 			PlayerPrefs.SetString(SavedVinylName, "Unlocked");
 		}
@@ -210,7 +209,7 @@ public class VinylLocked : MonoBehaviour
 			PriceSprite.SetActive(false);
 			BuyButton.GetComponent<BoxCollider>().enabled = false;
 		}
-		if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(SelectedCar.ToString(), "Vinyl")) == myTexIndex)
+		if (PlayerPrefs.GetInt(SelectedCar.ToString() + "Vinyl") == myTexIndex)
 		{
 			myToggle.isChecked = true;
 		}
