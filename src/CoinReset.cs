@@ -11,8 +11,8 @@ public class CoinReset : MonoBehaviour
     /// Every direct child must carry a CoinCollect, or this throws.
     /// </summary>
     public void  ResetChilds (){
-        foreach(Transform ua in transform){
-            ua.GetComponent<CoinCollect>().ShowObject();
+        foreach(Transform child in transform){
+            child.GetComponent<CoinCollect>().ShowObject();
         }//foreach
     }
 }

@@ -5,7 +5,7 @@ public class CurrentMission : MonoBehaviour
 
     public int myMissionIndex;
 
-    private int bl;
+    private int currentMission;
 
     public GameObject MyCup;
 
@@ -26,18 +26,18 @@ public class CurrentMission : MonoBehaviour
         }
 
         if(PlayerPrefs.HasKey("CurrentMission")){
-            bl=PlayerPrefs.GetInt("CurrentMission");
-            if(myMissionIndex==bl){
+            currentMission=PlayerPrefs.GetInt("CurrentMission");
+            if(myMissionIndex==currentMission){
                 myButton.isEnabled=true;
                 MyCup.SetActive(false);
             }
 
-            if(myMissionIndex<bl){
+            if(myMissionIndex<currentMission){
                 myButton.isEnabled=true;
                 MyCup.SetActive(true);
             }
 
-            if(myMissionIndex>bl){
+            if(myMissionIndex>currentMission){
                 myButton.isEnabled=false;
                 MyCup.SetActive(false);
             }

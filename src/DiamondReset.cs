@@ -11,8 +11,8 @@ public class DiamondReset : MonoBehaviour
     /// Every direct child must carry a DiamondCollect, or this throws.
     /// </summary>
     public void  ResetChilds (){
-        foreach(Transform ua in transform){
-            ua.GetComponent<DiamondCollect>().ShowObject();
+        foreach(Transform child in transform){
+            child.GetComponent<DiamondCollect>().ShowObject();
         }//foreach
     }
 }

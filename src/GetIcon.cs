@@ -23,8 +23,8 @@ public class GetIcon : MonoBehaviour
             if(PosLabel.text=="1"){
                 DigitLabel.text="1";
                 WordLabel.text="st";
-                int bl=PlayerPrefs.GetInt("CurrentMission");
-                if(GameManager.MissionIndex==bl){
+                int currentMission=PlayerPrefs.GetInt("CurrentMission");
+                if(GameManager.MissionIndex==currentMission){
                     PlayerPrefs.SetInt("CurrentMission",GameManager.MissionIndex+1);
                 }
             }else{

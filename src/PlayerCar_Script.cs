@@ -227,15 +227,15 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // The result includes the container's own transform, which is skipped while the children
         // are packed from index 0.
-        Transform[] componentsInChildren = waypointContainer.GetComponentsInChildren<Transform>();
-        waypoints = new Transform[componentsInChildren.Length - 1];
-        int num = 0;
-        foreach (Transform transform in componentsInChildren)
+        Transform[] allTransforms = waypointContainer.GetComponentsInChildren<Transform>();
+        waypoints = new Transform[allTransforms.Length - 1];
+        int wayPointCounter = 0;
+        foreach (Transform way in allTransforms)
         {
-            if (transform != waypointContainer.transform)
+            if (way != waypointContainer.transform)
             {
-                waypoints[num] = transform;
-                num++;
+                waypoints[wayPointCounter] = way;
+                wayPointCounter++;
             }
         }
     }
@@ -243,7 +243,7 @@ public class PlayerCar_Script : MonoBehaviour
     public virtual void NavigateTowardsWaypoint()
     {
         // Uses the car's own height, so only horizontal distance is compared with dist.
-        Vector3 vector3 = base.transform.InverseTransformPoint(new Vector3(waypoints[currentWaypoint].position.x, base.transform.position.y, waypoints[currentWaypoint].position.z));
+        Vector3 relativePoint = base.transform.InverseTransformPoint(new Vector3(waypoints[currentWaypoint].position.x, base.transform.position.y, waypoints[currentWaypoint].position.z));
         // wayPoint is the waypoint last passed, or waypoint 0 before any.
         if (currentWaypoint > 0)
         {
@@ -253,7 +253,7 @@ public class PlayerCar_Script : MonoBehaviour
         {
             wayPoint = waypoints[currentWaypoint];
         }
-        if (vector3.magnitude < dist)
+        if (relativePoint.magnitude < dist)
         {
             currentWaypoint++;
             // myWayPoint keeps counting past the wrap to 0.

@@ -148,11 +148,11 @@ public class PlayerRacer : MonoBehaviour
                 NitroTime = 0f;
                 NitroSpeed = 0f;
                 NitroAcceleration = 0f;
-                foreach (Transform fireer in transform.Find("Hull").transform)
+                foreach (Transform child in transform.Find("Hull").transform)
                 {
-                    if (fireer.name == "NitroJet")
+                    if (child.name == "NitroJet")
                     {
-                        fireer.particleEmitter.emit = false;
+                        child.particleEmitter.emit = false;
                     }
                 }
             }

@@ -58,9 +58,9 @@ public class SpeedUpgrade : MonoBehaviour
         if (TotalCredits > UpgradePrice)
         {
             SpeedValue++;
-            int TBD = TotalCredits - UpgradePrice;
-            PlayerPrefs.SetInt("Money", TBD);
-            TotalCredits = TBD;
+            int remainingCredits = TotalCredits - UpgradePrice;
+            PlayerPrefs.SetInt("Money", remainingCredits);
+            TotalCredits = remainingCredits;
             UpgradePrice += 150;
             PriceLabel.text = UpgradePrice.ToString();
             PlayerPrefs.SetInt(CarIndex.ToString() + "Speed", SpeedValue);
