@@ -16,7 +16,7 @@ public class FollowCamera : MonoBehaviour
 
     public void Start()
     {
-        InitPos = base.transform.position;
+        InitPos = transform.position;
         CameraOffset = new GameObject();
         CameraOffset.transform.position = Target.position;
         CameraOffset.transform.rotation = Target.rotation;
@@ -30,7 +30,7 @@ public class FollowCamera : MonoBehaviour
         // unit of Speed.
         CameraOffset.transform.Translate(Vector3.forward * (Target.GetComponent<PlayerRacer>().Speed * 0.4f), Space.Self);
         // At 60 fps this closes about a sixth of the remaining gap each frame.
-        base.transform.position = Vector3.Lerp(base.transform.position, CameraOffset.transform.position, Time.deltaTime * 10f);
+        transform.position = Vector3.Lerp(transform.position, CameraOffset.transform.position, Time.deltaTime * 10f);
     }
 
     public virtual void Main()

@@ -93,22 +93,22 @@ public class PlayerCar_Script : MonoBehaviour
         // myGear is static, so all cars share it.
         myGear = 0;
         // centerOfMass returns a copy, so the axes are set on it and written back.
-        Vector3 centerOfMass = base.rigidbody.centerOfMass;
+        Vector3 centerOfMass = rigidbody.centerOfMass;
         centerOfMass.x = COMX;
         centerOfMass.y = COMY;
         centerOfMass.z = COMZ;
-        base.rigidbody.centerOfMass = centerOfMass;
+        rigidbody.centerOfMass = centerOfMass;
     }
 
     public void FixedUpdate()
     {
         myGear = CurrentGear;
         // Re-applied every physics step, so runtime changes to COMX, COMY and COMZ take effect.
-        Vector3 centerOfMass = base.rigidbody.centerOfMass;
+        Vector3 centerOfMass = rigidbody.centerOfMass;
         centerOfMass.x = COMX;
         centerOfMass.y = COMY;
         centerOfMass.z = COMZ;
-        base.rigidbody.centerOfMass = centerOfMass;
+        rigidbody.centerOfMass = centerOfMass;
     }
 
     public void Update()
@@ -116,17 +116,17 @@ public class PlayerCar_Script : MonoBehaviour
         if (FrontLeftWheel.isGrounded || FrontRightWheel.isGrounded || BackLeftWheel.isGrounded || BackRightWheel.isGrounded)
         {
             // Drag rises with speed: at 50 m/s it is 0.2. While airborne, the last value is kept.
-            base.rigidbody.drag = base.rigidbody.velocity.magnitude / 250f;
+            rigidbody.drag = rigidbody.velocity.magnitude / 250f;
         }
         // Rear-wheel average rpm times gear and differential ratios: 500 rpm, ratio 2 and the
         // default 3.21 give 3210. CurrentGear must index GearRatio.
         EngineRPM = Mathf.Abs((BackLeftWheel.rpm + BackRightWheel.rpm) / 2f) * GearRatio[CurrentGear] * DifferentialRatio;
         ShiftGears();
-        base.audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0f;
+        audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0f;
         // With the default 7000 maximum, pitch reaches the 1.5 cap at 10500 rpm.
-        if (base.audio.pitch > 1.5f)
+        if (audio.pitch > 1.5f)
         {
-            base.audio.pitch = 1.5f;
+            audio.pitch = 1.5f;
         }
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -243,7 +243,7 @@ public class PlayerCar_Script : MonoBehaviour
     public virtual void NavigateTowardsWaypoint()
     {
         // Uses the car's own height, so only horizontal distance is compared with dist.
-        Vector3 relativePoint = base.transform.InverseTransformPoint(new Vector3(waypoints[currentWaypoint].position.x, base.transform.position.y, waypoints[currentWaypoint].position.z));
+        Vector3 relativePoint = transform.InverseTransformPoint(new Vector3(waypoints[currentWaypoint].position.x, transform.position.y, waypoints[currentWaypoint].position.z));
         // wayPoint is the waypoint last passed, or waypoint 0 before any.
         if (currentWaypoint > 0)
         {
