@@ -12,9 +12,7 @@ public class FinishTests : Host
 
     FinishGame FollowCamera()
     {
-        ScoreManager score = new GameObject("ScoreManager", typeof(ScoreManager)).GetComponent<ScoreManager>();
-        score.CoinLabel = Label();
-        score.DiamondLabel = Label();
+        ScoreManager score = Score();
         new GameObject("Interstitial Ad", typeof(InterstitialAdPlugin));
         GameObject cam = new GameObject("FollowCamera", typeof(AutoCam), typeof(FinishGame));
         FinishGame finish = cam.GetComponent<FinishGame>();

@@ -151,7 +151,7 @@ public class GarageTests : Host
         upgrade.UpgradePrice = 500;
         upgrade.PriceLabel = Label();
         upgrade.creditManager = Credits().gameObject;
-        upgrade.PlayService = new GameObject("PlayServices", typeof(PlayServicesPlugin));
+        upgrade.PlayService = PlayServices();
         upgrade.PromptMenu = Scene("Prompt");
         upgrade.PurchasedMenu = Scene("Purchased");
         upgrade.Disabler = Scene("Disabler");
@@ -220,7 +220,7 @@ public class GarageTests : Host
         vinyl.BuyButton = new GameObject("Buy", typeof(BoxCollider));
         vinyl.myToggle = new GameObject("Toggle", typeof(UIToggle)).GetComponent<UIToggle>();
         vinyl.creditManager = Credits().gameObject;
-        vinyl.PlayService = new GameObject("PlayServices", typeof(PlayServicesPlugin));
+        vinyl.PlayService = PlayServices();
         vinyl.PromptMenu = Scene("Prompt");
         vinyl.PurchasedMenu = Scene("Purchased");
         vinyl.Disabler = Scene("Disabler");

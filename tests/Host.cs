@@ -46,6 +46,16 @@ public abstract class Host
 
     protected static UILabel Label() { return new GameObject("Label", typeof(UILabel)).GetComponent<UILabel>(); }
 
+    protected static GameObject PlayServices() { return new GameObject("PlayServices", typeof(PlayServicesPlugin)); }
+
+    protected static ScoreManager Score()
+    {
+        ScoreManager score = new GameObject("ScoreManager", typeof(ScoreManager)).GetComponent<ScoreManager>();
+        score.CoinLabel = Label();
+        score.DiamondLabel = Label();
+        return score;
+    }
+
     protected static string Output(Action action)
     {
         StringWriter output = new StringWriter();

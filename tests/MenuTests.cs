@@ -3,8 +3,6 @@ using Xunit;
 
 public class MenuTests : Host
 {
-    static GameObject PlayServices() { return new GameObject("PlayServices", typeof(PlayServicesPlugin)); }
-
     [Fact]
     public void ConnectingSendsConnectSavesTheMenuStatusAndClosesTheMenuAfterTwoSeconds()
     {

@@ -114,14 +114,6 @@ public class RaceTests : Host
         Assert.Equal("01:05", timer.TimerLabel.text);
     }
 
-    ScoreManager Score()
-    {
-        ScoreManager score = new GameObject("ScoreManager", typeof(ScoreManager)).GetComponent<ScoreManager>();
-        score.CoinLabel = Label();
-        score.DiamondLabel = Label();
-        return score;
-    }
-
     static T Pickup<T>(GameObject group, int score) where T : MonoBehaviour
     {
         GameObject go = Child(group, typeof(T).Name, typeof(BoxCollider), typeof(T));
